@@ -103,11 +103,11 @@ public class PlayerActPanel : MonoBehaviour
         // Set in Awake so other scripts can use it in their Start.
         Instance = this;
         // 预设需要动态加载
-        _dieInfo = LJL.LoadResource<GameObject>("Notice/DieStateCanvas");
-        _soundOnSprite = LJL.LoadResource<Sprite>("son");
-        _soundOffSprite = LJL.LoadResource<Sprite>("soff");
-        _hpPrefab = LJL.LoadResource<GameObject>("PlayerUI/hp");
-        scoreRestTxt = LJL.GetComponentsFromChildren<Text>("targetTxt", transform);
+        _dieInfo = ALNOZO.LoadResource<GameObject>("Notice/DieStateCanvas");
+        _soundOnSprite = ALNOZO.LoadResource<Sprite>("son");
+        _soundOffSprite = ALNOZO.LoadResource<Sprite>("soff");
+        _hpPrefab = ALNOZO.LoadResource<GameObject>("PlayerUI/hp");
+        scoreRestTxt = ALNOZO.GetComponentsFromChildren<Text>("targetTxt", transform);
         // GetInt returns 0 when the key is missing, so there are at least 2 bars; rank 3 gives 5.
         _maxHpAmount = PlayerPrefs.GetInt("PlayerHpRank") + 2;
     }
