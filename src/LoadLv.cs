@@ -47,6 +47,8 @@ public class LoadLv : MonoBehaviour
         progressBar.fillAmount = 0;
         // Zero scale hides the bar but keeps it active, so Update still drives the load.
         progressBar.transform.parent.localScale = needProgressBar? Vector3.one: Vector3.zero;
+        // BtLoadLevel保存的关卡名，开题信息之后加载
+        TargetSceneName = PlayerPrefs.GetString("Level");
         if (needShowKtxx)
         {
             //启动协程[开题信息协程]
