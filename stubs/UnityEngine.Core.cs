@@ -436,7 +436,6 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             nextScene = null;
-            if (loading != null) loading.isDone = true;
             loading = null;
             if (!scenes.TryGetValue(name, out var build))
             {

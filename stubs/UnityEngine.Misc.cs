@@ -108,7 +108,6 @@ namespace UnityEngine
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
         public static int StringToHash(string name) => name.GetHashCode();
         public void SetInteger(int id, int value) => parameters[id] = value;
-        public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
         public int GetInteger(string name) => parameters.TryGetValue(StringToHash(name), out var v) && v is int i ? i : 0;
         public void SetBool(string name, bool value) => parameters[StringToHash(name)] = value;
         /// <summary>A trigger stays set here: nothing plays the animations that would use it up.</summary>
@@ -141,9 +140,8 @@ namespace UnityEngine
     {
         internal string sceneName;
         public bool allowSceneActivation = true;
-        public bool isDone { get; internal set; }
-        /// <summary>The load itself is instant here: held at 0.9 until the scene may activate.</summary>
-        public float progress => isDone ? 1 : 0.9f;
+        /// <summary>The load itself is instant here: progress holds at 0.9 until the scene may activate.</summary>
+        public float progress => 0.9f;
     }
 }
 
