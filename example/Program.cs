@@ -56,7 +56,7 @@ public static class Host
         }
         switch (a[0])
         {
-            case "click":
+            case "click" when a.Length == 2:
                 // The topmost button under the tap: children draw over parents, later siblings over earlier ones.
                 var button = go.GetComponentsInChildren<Button>().LastOrDefault(b => b.isActiveAndEnabled && b.interactable);
                 if (button == null) Console.WriteLine($"nothing to press at {a[1]}");
@@ -69,7 +69,9 @@ public static class Host
                 go.transform.position = new Vector3(F(a[2]), F(a[3]), F(a[4]));
                 break;
             case "drag" when a.Length == 3:
-                GameObject.Find("RotPad").GetComponent<TouchPad>().Drag(new Vector2(F(a[1]), F(a[2])));
+                var pad = GameObject.Find("RotPad");
+                if (pad == null) Console.WriteLine("no rotate pad here");
+                else pad.GetComponent<TouchPad>().Drag(new Vector2(F(a[1]), F(a[2])));
                 break;
             case "send" when a.Length >= 3:
                 go.SendMessage(a[2], a.Length > 3 ? a[3] : null);
