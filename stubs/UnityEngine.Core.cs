@@ -286,7 +286,7 @@ namespace UnityEngine
                 b.awoken = true;
                 Call(b, "Awake");
             }
-            bool on = active && b.enabledFlag && !b.destroyed;
+            bool on = active && b.enabledFlag;
             if (on == b.live) return;
             b.live = on;
             Call(b, on ? "OnEnable" : "OnDisable");
