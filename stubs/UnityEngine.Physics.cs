@@ -108,12 +108,13 @@ namespace UnityEngine
         internal static void Step()
         {
             var colliders = Live<Collider>().ToArray();
+            var bounds = colliders.Select(c => c.Bounds).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if ((a.isTrigger || b.isTrigger) && !Ignores(a, b) && Overlap(a.Bounds, b.Bounds)) now.Add((a, b));
+                    if ((a.isTrigger || b.isTrigger) && !Ignores(a, b) && Overlap(bounds[i], bounds[j])) now.Add((a, b));
                 }
             var entered = now.Where(p => !touching.Contains(p)).ToArray();
             touching = now;
