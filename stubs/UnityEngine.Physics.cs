@@ -82,7 +82,7 @@ namespace UnityEngine
         static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<T> Live<T>() where T : Behaviour =>
+        internal static IEnumerable<T> Live<T>() where T : Behaviour =>
             Engine.Live.SelectMany(g => g.GetComponents<T>()).Where(c => c.enabled);
 
         static bool Ignores(Collider a, Collider b) =>
@@ -174,7 +174,7 @@ namespace UnityEngine
         {
             var best = new RaycastHit2D();
             float bestT = float.PositiveInfinity;
-            foreach (var c in Engine.Live.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled))
+            foreach (var c in Physics.Live<Collider2D>())
             {
                 var s = c.transform.lossyScale;
                 Vector2 center = c.transform.position + Vector3.Scale(s, c.offset);
