@@ -91,7 +91,7 @@ public static class Scenes
         var menu = root.gameObject.AddComponent<Menu>();
 
         var otherBgs = Img("OtherBgs", root).transform;
-        var levels = Ui("LevelsContent", otherBgs).transform;
+        var levels = Ui("LevelsContent", root).transform;
         for (int i = 0; i <= 10; i++)
         {
             int food = i + 2;

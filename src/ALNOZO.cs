@@ -12,7 +12,7 @@ public static class ALNOZO
     }
 
     /// <summary>
-    /// 在root的子物体中（包括未激活的）找到名字为name的物体，返回它身上的T组件
+    /// 在root及其激活的子物体中找到名字为name的物体，返回它身上的T组件
     /// </summary>
     public static T GetComponentsFromChildren<T>(string name, Transform root)
     {

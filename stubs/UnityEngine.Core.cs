@@ -105,14 +105,14 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        IEnumerable<GameObject> Tree(bool includeInactive) =>
-            includeInactive || activeInHierarchy
-                ? new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Tree(includeInactive)))
+        IEnumerable<GameObject> Tree() =>
+            activeInHierarchy
+                ? new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Tree()))
                 : Enumerable.Empty<GameObject>();
 
-        /// <summary>Pre-order, this object first; inactive objects are included.</summary>
-        public T[] GetComponentsInChildren<T>() => Tree(true).SelectMany(g => g.GetComponents<T>()).ToArray();
-        public T GetComponentInChildren<T>() => Tree(false).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
+        /// <summary>Pre-order, this object first; only active objects are searched.</summary>
+        public T[] GetComponentsInChildren<T>() => Tree().SelectMany(g => g.GetComponents<T>()).ToArray();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T GetComponentInParent<T>()
         {

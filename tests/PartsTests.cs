@@ -5,7 +5,7 @@ using Xunit;
 
 public class PartsTests
 {
-    readonly GameObject _panel, _ok, _title, _plain, _volume;
+    readonly GameObject _panel, _ok, _title, _plain, _volume, _hidden;
     readonly UIBase _ui;
 
     public PartsTests()
@@ -17,6 +17,8 @@ public class PartsTests
         _plain = Child("Plain", typeof(Text));
         _volume = Child("Volume!", typeof(Slider));
         _volume.transform.SetParent(_plain.transform);
+        _hidden = Child("Hidden!", typeof(Text));
+        _hidden.SetActive(false);
         _ui = _panel.AddComponent<UIBase>();
     }
 
@@ -36,6 +38,8 @@ public class PartsTests
         Assert.NotNull(_volume.GetComponent<UIBehaviour>());
         Assert.Null(_ui.GetWidget("Plain"));
         Assert.Null(_plain.GetComponent<UIBehaviour>());
+        _hidden.SetActive(true);
+        Assert.Null(_ui.GetWidget("Hidden!"));
     }
 
     [Fact]
