@@ -242,7 +242,7 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour owner, string method, float next, float rate)> invokes =
             new List<(MonoBehaviour, string, float, float)>();
         static readonly List<(GameObject go, float due)> doomed = new List<(GameObject, float)>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
         static int building;
@@ -298,21 +298,27 @@ namespace UnityEngine
             foreach (var child in go.transform.children.ToArray()) RefreshTree(child.gameObject);
         }
 
-        static MethodInfo Method(Type type, string name)
+        /// <summary>The method of that name that takes the argument given, else the one that takes none.</summary>
+        static MethodInfo Method(Type type, string name, object arg)
         {
-            if (methods.TryGetValue((type, name), out var found)) return found;
+            var key = (type, name, arg?.GetType());
+            if (methods.TryGetValue(key, out var found)) return found;
             for (var t = type; t != null && found == null; t = t.BaseType)
-                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            return methods[(type, name)] = found;
+            {
+                var named = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(m => m.Name == name && m.GetParameters().Length <= 1).ToList();
+                found = named.FirstOrDefault(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(arg))
+                    ?? named.FirstOrDefault(m => m.GetParameters().Length == 0) ?? named.FirstOrDefault();
+            }
+            return methods[key] = found;
         }
 
         /// <summary>Calls a script's method by name; an exception is logged and the frame goes on, as in Unity.</summary>
         internal static bool Call(Component target, string name, object arg = null)
         {
-            var m = Method(target.GetType(), name);
+            var m = Method(target.GetType(), name, arg);
             if (m == null) return false;
             var n = m.GetParameters().Length;
-            if (n > 1) return false;
             try { m.Invoke(target, n == 1 ? new[] { arg } : null); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
             catch (ArgumentException e) { Debug.LogError(e.Message); }
