@@ -115,8 +115,5 @@ namespace UnityEngine.EventSystems
 namespace UnityEngine.Serialization
 {
     [System.AttributeUsage(System.AttributeTargets.Field)]
-    public class FormerlySerializedAsAttribute : System.Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { }
-    }
+    public class FormerlySerializedAsAttribute : System.Attribute { }
 }
