@@ -58,7 +58,7 @@ public static class Host
         {
             case "click" when a.Length == 2:
                 // The topmost button under the tap: children draw over parents, later siblings over earlier ones.
-                var button = go.GetComponentsInChildren<Button>().LastOrDefault(b => b.isActiveAndEnabled && b.interactable);
+                var button = go.GetComponentsInChildren<Button>().LastOrDefault(b => b.enabled && b.interactable);
                 if (button == null) Console.WriteLine($"nothing to press at {a[1]}");
                 else button.onClick.Invoke();
                 break;
