@@ -25,6 +25,11 @@ public class EnemyAttack : MonoBehaviour
 
     private void HitPlayer(CBaseEvent c)
     {
+        // Every enabled enemy hears the event, but only the one that touched the player hurts it.
+        if (c.Sender != this)
+        {
+            return;
+        }
         PlayerActPanel.Instance.OnPlayerBeHit();
         PlayerLogic.PlayerAnmCtl.Instance.BeHurtAnm();
     }

@@ -59,6 +59,10 @@ public class PlayerActPanel : MonoBehaviour
     /// </summary>
     private GameObject _hpPrefab;
     /// <summary>
+    /// 已被击中、等待销毁的血条
+    /// </summary>
+    private readonly List<RectTransform> _lostHpBars = new List<RectTransform>();
+    /// <summary>
     /// 游戏结束的结算界面
     /// </summary>
     private GameObject _dieInfo;
@@ -315,11 +319,13 @@ public class PlayerActPanel : MonoBehaviour
     /// </summary>
     public void OnPlayerBeHit()
     {
-        if (_playerHpRoot.rectTransform.childCount <= 0)
+        // A hit bar stays a child until its delayed Destroy, so those already hit are skipped.
+        _lostHpBars.RemoveAll(bar => bar == null);
+        if (_playerHpRoot.rectTransform.childCount - _lostHpBars.Count <= 0)
         {
             return;
         }
-        int index = _playerHpRoot.rectTransform.childCount - 1;
+        int index = _playerHpRoot.rectTransform.childCount - 1 - _lostHpBars.Count;
         // Bars are removed from the last child backwards.
         RectTransform hpRectTs = _playerHpRoot.rectTransform.GetChild(index).GetComponent<RectTransform>();
         if (hpRectTs == null)
@@ -328,6 +334,7 @@ public class PlayerActPanel : MonoBehaviour
         }
         // 使子物体抖动
         hpRectTs.DOShakeAnchorPos(1, new Vector2(50, 0));
+        _lostHpBars.Add(hpRectTs);
         // 这样显示效果就会好点
         Destroy(hpRectTs.gameObject, 1.1f);
     }

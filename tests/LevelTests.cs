@@ -159,6 +159,19 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void SecondEnemyHitBeforeTheFirstBarIsGoneTakesTheNextBar()
+    {
+        PlayLevel();
+        Place("Chicken", new Vector3(0, 0, 5), new Vector3(0, 0, 6));
+        Run("move Player 0 0 -3");
+        Place("Duck", new Vector3(5, 0, -5), new Vector3(5, 0, -4));
+        Run("wait 1.2");
+
+        Assert.Equal(0, Find("PlayerHpRoot").transform.childCount);
+        Assert.Contains("[Android] ShowLose()", Log);
+    }
+
+    [Fact]
     public void LastHpBarKillsPlayer()
     {
         PlayLevel();
