@@ -32,6 +32,11 @@ public class ItemLogic : MonoBehaviour
     }
     private void DetectPlayerIfInRange()
     {
+        // The button is released first and taken again below only while the player is in range.
+        if (ReferenceEquals(PlayerActPanel.Instance.pickButtonCallBack?.Target, this))
+        {
+            PlayerActPanel.Instance.pickButtonCallBack = null;
+        }
         // Half extents of 0.1 give a box 0.2 units on each side, centred on the item and limited
         // to the layer mask.
         var colliders = Physics.OverlapBox(transform.position, (Vector3.one/10), Quaternion.identity, (int)layer);

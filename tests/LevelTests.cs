@@ -74,6 +74,8 @@ public class LevelTests : GameTest
     {
         PlayLevel();
         Assert.False(Find("Dir").activeSelf);
+        Run("move Player 3 0 0", "move Player 0 0 -3", "click PickBt");
+        Assert.Null(Find("Food1").transform.parent);
 
         Run("move Player 3 0 0", "click PickBt", "wait 0.1");
 
