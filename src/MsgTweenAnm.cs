@@ -17,10 +17,10 @@ public class MsgTweenAnm : MonoBehaviour
         Vector2 oriAnoredPosition = rectTransform.anchoredPosition;
         // It rises 300 over 1 s and fades in during the first 0.2 s. After a 0.05 s pause it
         // returns over 1.5 s and fades out in the first 0.25 s, for 2.55 s in total.
-        sequenceMove.Append(rectTransform.DOMoveY(oriAnoredPosition.y + 300.0f, 1.0f).SetEase(tempEase));
+        sequenceMove.Append(rectTransform.DOAnchorPosY(oriAnoredPosition.y + 300.0f, 1.0f).SetEase(tempEase));
         sequenceMove.Join(text.DOColor(new Color(textColor.r, textColor.g, textColor.b, 1f), 0.2f));
         sequenceMove.AppendInterval(0.05f);
-        sequenceMove.Append(rectTransform.DOMoveY(oriAnoredPosition.y, 1.5f));
+        sequenceMove.Append(rectTransform.DOAnchorPosY(oriAnoredPosition.y, 1.5f));
         sequenceMove.Join(text.DOColor(new Color(textColor.r, textColor.g, textColor.b, 0f), 0.25f));
     }
 

@@ -136,10 +136,10 @@ namespace DG.Tweening
         static Color Lerp(Color a, Color b, float k) =>
             new Color(a.r + (b.r - a.r) * k, a.g + (b.g - a.g) * k, a.b + (b.b - a.b) * k, a.a + (b.a - a.a) * k);
 
-        public static Tween DOMoveY(this Transform target, float endValue, float duration) => To(target, duration, () =>
+        public static Tween DOAnchorPosY(this RectTransform target, float endValue, float duration) => To(target, duration, () =>
         {
-            var from = target.position;
-            return k => target.position = new Vector3(from.x, from.y + (endValue - from.y) * k, from.z);
+            var from = target.anchoredPosition;
+            return k => target.anchoredPosition = new Vector2(from.x, from.y + (endValue - from.y) * k);
         });
 
         public static Tween DOAnchorPos(this RectTransform target, Vector2 endValue, float duration) => To(target, duration, () =>

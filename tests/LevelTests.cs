@@ -362,14 +362,16 @@ public class LevelTests : GameTest
         Assert.Null(Find("Popup"));
 
         PlayLevel();
-        Run("move Player 3 0 0", "click PickBt", "move Player 0 0 -10", "wait 0.5");
+        Run("move PopManager 0 500 0", "move Player 3 0 0", "click PickBt", "move Player 0 0 -10", "wait 0.5");
         var msg = Find("PopManager/Msg").GetComponent<Text>();
         Assert.Equal("食物+1", msg.text);
         Assert.Equal(1f, msg.color.a, 2);
-        Assert.True(msg.transform.position.y > 100);
+        Assert.True(msg.rectTransform.anchoredPosition.y > 100);
         Run("wait 0.9");
         Assert.Equal(0f, msg.color.a, 2);
-        Run("wait 1.3");
+        Run("wait 1.1");
+        Assert.Equal(0f, msg.rectTransform.anchoredPosition.y, 0);
+        Run("wait 0.2");
         Assert.Null(Find("PopManager/Msg"));
 
         Run("click PauseBt", "click BackMenu", "wait 0.05");
