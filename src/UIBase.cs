@@ -12,14 +12,14 @@ public class UIBase : MonoBehaviour
     private void Awake()
     {
         //认定以！结尾的对象
-        Transform[] transforms = transform.GetComponentsInChildren<Transform>();
+        Transform[] transforms = transform.GetComponentsInChildren<Transform>(true);
 
         foreach (var tranfrom in transforms)
         {
             if (tranfrom.name.EndsWith("!"))
             {
                 // Adding the component to an active object runs its OnEnable at once, so it
-                // registers immediately.
+                // registers immediately; an inactive one registers when it is first shown.
                 tranfrom.gameObject.AddComponent<UIBehaviour>();
             }
         }

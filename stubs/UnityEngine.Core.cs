@@ -105,13 +105,14 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        IEnumerable<GameObject> Tree() =>
-            activeInHierarchy
-                ? new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Tree()))
+        IEnumerable<GameObject> Tree(bool includeInactive) =>
+            includeInactive || activeInHierarchy
+                ? new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Tree(includeInactive)))
                 : Enumerable.Empty<GameObject>();
 
-        /// <summary>Pre-order, this object first; only active objects are searched.</summary>
-        public T[] GetComponentsInChildren<T>() => Tree().SelectMany(g => g.GetComponents<T>()).ToArray();
+        /// <summary>Pre-order, this object first; only active objects are searched unless includeInactive.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
+            Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T GetComponentInParent<T>()
@@ -137,7 +138,7 @@ namespace UnityEngine
         public string tag => gameObject.tag;
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
     }

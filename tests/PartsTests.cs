@@ -39,7 +39,7 @@ public class PartsTests
         Assert.Null(_ui.GetWidget("Plain"));
         Assert.Null(_plain.GetComponent<UIBehaviour>());
         _hidden.SetActive(true);
-        Assert.Null(_ui.GetWidget("Hidden!"));
+        Assert.Same(_hidden, _ui.GetWidget("Hidden!"));
     }
 
     [Fact]
