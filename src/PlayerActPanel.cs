@@ -120,6 +120,8 @@ public class PlayerActPanel : MonoBehaviour
     {
         GetNeedUiComponents();
         InitPlayer();
+        // The volume outlives the scene, so the sound icon starts from it.
+        _isSoundOn = AudioListener.volume > 0;
         // The callback is read at click time, so it can be assigned after Start.
         pickBt.onClick.AddListener(() =>
         {

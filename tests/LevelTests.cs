@@ -237,9 +237,13 @@ public class LevelTests : GameTest
         Assert.Equal(1, AudioListener.volume);
         Assert.Equal("son", Get<Image>("SoundBt").sprite.name);
 
-        Run("click PauseBt", "click BackMenu", "wait 0.1");
+        Run("click SoundBt", "click PauseBt", "click BackMenu", "wait 0.1");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("Menu", Scene);
+        PlayLevel();
+        Assert.Equal("soff", Get<Image>("SoundBt").sprite.name);
+        Run("click SoundBt");
+        Assert.Equal(1, AudioListener.volume);
     }
 
     [Fact]
