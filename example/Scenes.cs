@@ -114,7 +114,7 @@ public static class Scenes
 
         var goldShop = Img("GoldShopBg", root).transform;
         foreach (var name in new[] { "6bt", "10bt", "20bt" }) Btn(name, goldShop);
-        foreach (var name in new[] { "6", "10", "20", "20hb" }) Img(name, goldShop).gameObject.AddComponent<Ziei>();
+        foreach (var name in new[] { "6", "10", "20", "20hb" }) Img(name, goldShop).gameObject.AddComponent<GoldPriceCtl>();
         var selector = Ui("Selector", goldShop).AddComponent<Raycast2D>();
         selector.sixSprite = Img("sixIcon", selector.transform).transform;
         selector.tenSprite = Img("tenIcon", selector.transform).transform;

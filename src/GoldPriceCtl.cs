@@ -4,7 +4,7 @@ using UnityEngine;
 /// A store price item chosen by its object name. With isHeiBao "0", "6", "10" and "20" show and
 /// "20hb" hides; any other value swaps this.
 /// </summary>
-public class Ziei : MonoBehaviour
+public class GoldPriceCtl : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
