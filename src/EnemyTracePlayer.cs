@@ -50,7 +50,7 @@ public class EnemyTracePlayer : MonoBehaviour
             if (Vector3.Angle(_target.position - p, transform.forward) <= ViewAngle / 2f)
             {
                 // 没有障碍物阻挡
-                if (DetectAnythingBetweenPlayerAndSelf())
+                if (IsNothingBetweenPlayerAndSelf())
                 {
                     // 如果玩家离自己巡逻距离近，停止巡逻并追踪玩家
                     if (ALNOZO.CompareTwoPoint(transform.position, _enemy.target.position, _enemy.agent.stoppingDistance))
@@ -108,7 +108,7 @@ public class EnemyTracePlayer : MonoBehaviour
     }
 
     // 自身与玩家直接没有阻挡物
-    private bool DetectAnythingBetweenPlayerAndSelf()
+    private bool IsNothingBetweenPlayerAndSelf()
     {
         // 眼睛发射射线
         var p = eyePosition.position;
