@@ -59,22 +59,22 @@ public class EnemyBase : MonoBehaviour
 
      protected virtual void EnemyIdleState()
     {
-        Anm.SetInteger(_enemyStateId, 0);
+        Anm.SetInteger(_enemyStateId, (int)EnemyState.IdleState);
     }
 
     protected virtual void EnemyPatrolState()
     {
-        Anm.SetInteger(_enemyStateId, 1);
+        Anm.SetInteger(_enemyStateId, (int)EnemyState.PatrolState);
     }
 
     protected virtual void EnemyTraceState()
     {
-        Anm.SetInteger(_enemyStateId, 2);
+        Anm.SetInteger(_enemyStateId, (int)EnemyState.TraceTargetState);
     }
 
     protected virtual void EnemyAttackTargetState()
     {
-        Anm.SetInteger(_enemyStateId, 3);
+        Anm.SetInteger(_enemyStateId, (int)EnemyState.AttackTargetState);
     }
 
     protected virtual void StartPatrol()
