@@ -39,7 +39,7 @@ public class ItemLogic : MonoBehaviour
         }
         // Half extents of 0.1 give a box 0.2 units on each side, centred on the item and limited
         // to the layer mask.
-        var colliders = Physics.OverlapBox(transform.position, (Vector3.one/10), Quaternion.identity, (int)layer);
+        var colliders = Physics.OverlapBox(transform.position, (Vector3.one/10), Quaternion.identity, layer);
         if (colliders.Length.Equals(0))
         {
             return;

@@ -402,7 +402,7 @@ public class Menu : MonoBehaviour
         print(bt.transform.name);
         if (PlayerPrefs.GetString(key) == "true")
         {
-            var unLockedBt = Instantiate(_unLocked, bt.transform);
+            Instantiate(_unLocked, bt.transform);
         }
         else
         {

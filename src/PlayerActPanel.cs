@@ -163,9 +163,8 @@ public class PlayerActPanel : MonoBehaviour
         // 按最大血量生成小血条
         for (int i = 0; i < _maxHpAmount; i++)
         {
-            // The Image converts to true here, so the bar keeps its world position and its scale
-            // must be reset on the next line.
-            GameObject go = Instantiate(_hpPrefab, _playerHpRoot.rectTransform, _playerHpRoot);
+            // The bar keeps its world position, so its scale must be reset on the next line.
+            GameObject go = Instantiate(_hpPrefab, _playerHpRoot.rectTransform, true);
             go.transform.localScale = Vector3.one;
         }
     }
